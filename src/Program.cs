@@ -86,6 +86,7 @@ namespace Sys
                 {
                     Console.WriteLine("ART2394.ART2394_GetDeviceDI...");
                     _getch();
+                    ART2394.ART2394_ReleaseDevice(hDeviceHandle);
                     return;
                 }
 
@@ -116,7 +117,7 @@ namespace Sys
                 iKey = _getch();
             } while(iKey != 27);
 
-            // The handle is released only after the loop ends on Escape.
+            // The handle is released when the loop ends on Escape.
             ART2394.ART2394_ReleaseDevice(hDeviceHandle);
         }
     }

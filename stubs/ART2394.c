@@ -1,6 +1,7 @@
 /* Stand-in for the ART2394 board and its driver library (ART2394.dll). The board is the folder
    named by ART2394_BOARD: its digital inputs are read from the file DI, such as 0110, and its
-   digital outputs are written to the file DO as one line. */
+   digital outputs are written to the file DO as one line. While the board is open, the file OPEN
+   is there. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -25,6 +26,7 @@ void *ART2394_CreateDevice(unsigned short DeviceID)
     if (!di)
         return (void *)-1;
     fclose(di);
+    fclose(OpenBoardFile(board, "OPEN", "w"));
     return strdup(board);
 }
 
@@ -58,6 +60,9 @@ int ART2394_GetDeviceDI(void *hDevice, unsigned char *pDISts)
 
 int ART2394_ReleaseDevice(void *hDevice)
 {
+    char path[4096];
+    snprintf(path, sizeof path, "%s/OPEN", (char *)hDevice);
+    remove(path);
     free(hDevice);
     return 1;
 }

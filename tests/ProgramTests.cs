@@ -57,13 +57,15 @@ public class ProgramTests
     [Fact]
     public void ErrorPathsOfTheBoardCalls()
     {
-        // Inputs that can't be read end the program after one key.
-        var (output, _) = Run(Board("01x0"), "x");
+        // Inputs that can't be read end the program after one key, releasing the board.
+        string board = Board("01x0");
+        var (output, _) = Run(board, "x");
         Assert.EndsWith("ART2394.ART2394_GetDeviceDI...\n", output);
         Assert.DoesNotContain("DI0", output);
+        Assert.False(File.Exists(Path.Combine(board, "OPEN")));
 
         // Outputs that can't be written are reported, and the round goes on.
-        string board = Board("0110");
+        board = Board("0110");
         Directory.CreateDirectory(Path.Combine(board, "DO"));
         (output, _) = Run(board, "\u001b");
         Assert.Contains("set do faileDO0 = On", output);
