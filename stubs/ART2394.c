@@ -12,11 +12,16 @@ typedef struct
     int bDOManualCtrl, bOverCompare, bUnderCompare, Level;
 } ART2394_PARA_MODE_DO;
 
+static const char *BoardPath(const char *board, const char *name)
+{
+    static char path[4096];
+    snprintf(path, sizeof path, "%s/%s", board, name);
+    return path;
+}
+
 static FILE *OpenBoardFile(const char *board, const char *name, const char *mode)
 {
-    char path[4096];
-    snprintf(path, sizeof path, "%s/%s", board, name);
-    return fopen(path, mode);
+    return fopen(BoardPath(board, name), mode);
 }
 
 void *ART2394_CreateDevice(unsigned short DeviceID)
@@ -60,9 +65,7 @@ int ART2394_GetDeviceDI(void *hDevice, unsigned char *pDISts)
 
 int ART2394_ReleaseDevice(void *hDevice)
 {
-    char path[4096];
-    snprintf(path, sizeof path, "%s/OPEN", (char *)hDevice);
-    remove(path);
+    remove(BoardPath(hDevice, "OPEN"));
     free(hDevice);
     return 1;
 }
