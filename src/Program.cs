@@ -42,7 +42,7 @@ namespace Sys
             // The driver signals a failed open with a handle of -1, so only that value is treated
             // as an error; the program then waits for a key so the message stays visible before
             // exiting.
-            if (hDeviceHandle == (System.IntPtr)(-1))
+            if (hDeviceHandle == -1)
             {
                 Console.WriteLine("Create Device Error...");
                 _getch();
